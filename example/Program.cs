@@ -104,10 +104,10 @@ public static class Program
         game.bluePosList.Add(Make("Blue Lane Right", cam, -0.75f, 6f));
         game.redPosList.Add(Make("Red Lane Left", cam, 0.75f, 6f));
         game.redPosList.Add(Make("Red Lane Right", cam, 2.25f, 6f));
-        game.redCar = Make("Red Car", null, 2.25f, 0f);
-        game.redCarAnimator = game.redCar.AddComponent<Animator>();
-        game.blueCar = Make("Blue Car", null, -2.25f, 0f);
-        game.blueCarAnimator = game.blueCar.AddComponent<Animator>();
+        game.redCar = Car("Red Car", 2.25f);
+        game.redCarAnimator = game.redCar.GetComponent<Animator>();
+        game.blueCar = Car("Blue Car", -2.25f);
+        game.blueCarAnimator = game.blueCar.GetComponent<Animator>();
 
         NewObjectPoolingScript pool = Make("Pool").AddComponent<NewObjectPoolingScript>();
         pool.blueCirclePooledObject = Prefab("Blue Circle", "Circle");
@@ -160,11 +160,21 @@ public static class Program
         return button;
     }
 
+    static GameObject Car(string name, float x)
+    {
+        GameObject car = Make(name, null, x, 0f);
+        car.AddComponent<Animator>();
+        car.AddComponent<Collider2D>().size = new Vector3(0.8f, 1.5f, 0f);
+        car.AddComponent<CarScript>();
+        return car;
+    }
+
     // an obstacle's prefab: not in play, the pool makes copies
     static GameObject Prefab(string name, string tag)
     {
         GameObject prefab = Make(name);
         prefab.tag = tag;
+        prefab.AddComponent<Collider2D>().size = new Vector3(0.8f, 0.8f, 0f);
         prefab.SetActive(false);
         return prefab;
     }

@@ -271,6 +271,23 @@ namespace UnityEngine
         }
     }
 
+    // a box of size x by y around the object's position
+    public class Collider2D : Component
+    {
+        public Vector3 size = new Vector3(1f, 1f, 0f);
+
+        internal bool Overlaps(Collider2D other)
+        {
+            Vector3 d = transform.position - other.transform.position;
+            return Math.Abs(d.x) * 2f < size.x + other.size.x && Math.Abs(d.y) * 2f < size.y + other.size.y;
+        }
+
+        internal void Enter(Collider2D other)
+        {
+            gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(mb => mb.Call("OnTriggerEnter2D", other));
+        }
+    }
+
     public class WaitForSeconds
     {
         internal float seconds;
@@ -422,6 +439,8 @@ namespace UnityEngine
     // the host's part: runs one frame of game time
     public static class PlayerLoop
     {
+        static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+
         public static void Run(float deltaTime)
         {
             Time.deltaTime = deltaTime;
@@ -435,9 +454,36 @@ namespace UnityEngine
             }
             Array.ForEach(behaviours, b => b.Call("Update"));
             Array.ForEach(Object.FindObjectsOfType<MonoBehaviour>(), b => b.Resume());
+            Triggers();
             Array.ForEach(Object.FindObjectsOfType<MonoBehaviour>(), b => b.Call("LateUpdate"));
             Input.held = KeyCode.None;
             SceneManagement.SceneManager.LoadPending();
+        }
+
+        // colliders that begin to overlap get OnTriggerEnter2D, on both sides, once a contact
+        static void Triggers()
+        {
+            Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
+            HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Length; i++)
+            {
+                for (int j = i + 1; j < colliders.Length; j++)
+                {
+                    (Collider2D, Collider2D) pair = (colliders[i], colliders[j]);
+                    if (colliders[i].Overlaps(colliders[j]))
+                    {
+                        touching.Add(pair);
+                        if (!contacts.Contains(pair))
+                        {
+                            colliders[i].Enter(colliders[j]);
+                            colliders[j].Enter(colliders[i]);
+                        }
+                    }
+                }
+            }
+            // a collider deactivated on contact leaves it
+            touching.RemoveWhere(pair => !pair.Item1.gameObject.activeInHierarchy || !pair.Item2.gameObject.activeInHierarchy);
+            contacts = touching;
         }
 
         // a fresh start: every object goes, kept ones too

@@ -19,6 +19,11 @@ public abstract class GameTest
         GameScript.isGameOver = false;
     }
 
+    protected static void Frame()
+    {
+        PlayerLoop.Run(Program.frame);
+    }
+
     protected static T Find<T>() where T : Object
     {
         return Object.FindObjectsOfType<T>().Single();
