@@ -127,9 +127,9 @@ namespace UnityEngine.Purchasing
         }
 
         // tests only: the store answers that the product is paid
-        public static PurchaseProcessingResult Approve(string productId)
+        public static void Approve(string productId)
         {
-            return store.listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = store.products.WithID(productId) });
+            store.listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = store.products.WithID(productId) });
         }
     }
 }
